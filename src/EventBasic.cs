@@ -38,25 +38,25 @@ namespace net.syreRa.Clients.Wechat.Models
       /// 推送 component_verify_ticket 协议在第三方平台创建审核通过后，微信服务器会向其 “消息与事件接收URL” 每隔10分钟定时推送 component_verify_ticket
       /// </summary>
       [XmlEnum("component_verify_ticket")]
-      [JsonPropertyName("component_verify_ticket")]
+      [JsonStringEnumMemberName("component_verify_ticket")]
       ComponentVerifyTicket,
       /// <summary>
       /// 授权变更通知：取消授权
       /// </summary>
       [XmlEnum("unauthorized")]
-      [JsonPropertyName("unauthorized")]
+      [JsonStringEnumMemberName("unauthorized")]
       Unauthorized,
       /// <summary>
       /// 授权变更通知：更新授权
       /// </summary>
       [XmlEnum("updateauthorized")]
-      [JsonPropertyName("updateauthorized")]
+      [JsonStringEnumMemberName("updateauthorized")]
       UpdateAuthorized,
       /// <summary>
       /// 授权变更通知：授权成功通知
       /// </summary>
       [XmlEnum("authorized")]
-      [JsonPropertyName("authorized")]
+      [JsonStringEnumMemberName("authorized")]
       Authorized
     }
     /// <summary>

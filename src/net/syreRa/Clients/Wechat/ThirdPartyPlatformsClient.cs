@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -28,6 +30,14 @@ public class ThirdPartyPlatformsClient
   private string ComponentAppId => settings.AppId;
   private string ComponentAppSecret => settings.AppSecret;
   private readonly HttpClient client;
+  /// <summary>
+  /// 最近推送的 component_verify_ticket
+  /// </summary>
+  private string? componentVerifyTicket;
+  /// <summary>
+  /// 授权方 appid 与其刷新令牌
+  /// </summary>
+  private readonly ConcurrentDictionary<string, string> authorizerRefreshTokens = new();
   public ThirdPartyPlatformsClient(IHttpClientFactory httpClientFactory
     , IOptions<WechatSettings> options
     , ILogger<MiniProgramClient> logger
@@ -79,7 +89,7 @@ public class ThirdPartyPlatformsClient
     var nonce = request.GetQueryValue("nonce", string.Empty);
     var msg_signature = request.GetQueryValue("msg_signature", string.Empty);
     var r = WXBizMsgCrypt.DecryptMsg(msg_signature, timestamp, nonce, body, ref decryptMsg);
-    return (r > 0
+    return (r != 0
       ? r
       : string.IsNullOrWhiteSpace(decryptMsg)
         ? -1
@@ -127,13 +137,21 @@ public class ThirdPartyPlatformsClient
     if (code != 0)
     { return; }
     if (!EventBasic.TryParseFromXml(msg, out var eventData)) { return; }
-    if (eventData is AuthorizeEvent)
+    if (eventData is AuthorizeEvent authorizeEvent)
     {
       // 授权成功、更新授权、取消授权通知
+      if (authorizeEvent.InfoType == EventBasic.InfoTypeEnum.Unauthorized)
+      {
+        authorizerRefreshTokens.TryRemove(authorizeEvent.AuthorizerAppid, out _);
+        return;
+      }
+      var info = (await GetAuthorizationInfoAsync(authorizeEvent.AuthorizationCode ?? string.Empty)).authorization_info;
+      authorizerRefreshTokens[info.authorizer_appid] = info.authorizer_refresh_token;
     }
-    else if (eventData is ComponentVerifyTicketEvent)
+    else if (eventData is ComponentVerifyTicketEvent ticketEvent)
     {
       // 定时推送的 component_verify_ticket
+      componentVerifyTicket = ticketEvent.ComponentVerifyTicket;
     }
   }
   /// <summary>
@@ -150,7 +168,7 @@ public class ThirdPartyPlatformsClient
     {
       component_appid = ComponentAppId,
       component_appsecret = ComponentAppSecret,
-      component_verify_ticket = "",
+      component_verify_ticket = componentVerifyTicket,
     }));
     response.EnsureSuccessStatusCode();
     var result = await response.Content.ReadFromJsonAsync<ComponentAccessToken>();
@@ -165,7 +183,7 @@ public class ThirdPartyPlatformsClient
   /// <returns></returns>
   public async Task<PreAuthCode> GetPreAuthCodeAsync()
   {
-    var url = new Uri("https://api.weixin.qq.com/cgi-bin/component/api_create_preauthcode").SetQuery("component_access_token", "");
+    var url = new Uri("https://api.weixin.qq.com/cgi-bin/component/api_create_preauthcode").SetQuery("component_access_token", (await GetApiComponentTokenAsync()).component_access_token);
     var response = await client.PostAsJsonAsync(url, new
     {
       component_appid = ComponentAppId
@@ -178,11 +196,11 @@ public class ThirdPartyPlatformsClient
   /// <summary>
   /// 处理 APP 管理授权
   /// </summary>
-  public string GetAuthorizationUrl(string redirect_uri)
+  public string GetAuthorizationUrl(string redirect_uri, string pre_auth_code)
   {
     var url = new Uri("https://mp.weixin.qq.com/cgi-bin/componentloginpage")
       .SetQuery("component_appid", ComponentAppId)
-      .SetQuery("pre_auth_code", "")
+      .SetQuery("pre_auth_code", pre_auth_code)
       .SetQuery("redirect_uri", redirect_uri)
       .SetQuery("auth_type", "1"); // 要授权的帐号类型 1 则商家扫码后，手机端仅展示公众号、2 表示仅展示小程序，3 表示公众号和小程序都展示。
     return url.ToString();
@@ -193,15 +211,15 @@ public class ThirdPartyPlatformsClient
   /// 使用授权码换取公众号或小程序的接口调用凭据和授权信息 - 第三方平台技术方案 - 微信开放文档
   /// https://developers.weixin.qq.com/doc/oplatform/Third-party_Platforms/2.0/api/Before_Develop/Authorized_Interface_Calling_UnionId.html
   /// </summary>
-  public async Task<AuthorizationInfo> GetAuthorizationInfoAsync()
+  public async Task<AuthorizationInfo> GetAuthorizationInfoAsync(string authorization_code)
   {
-    var component_access_token = "";
+    var component_access_token = (await GetApiComponentTokenAsync()).component_access_token;
     var url = new Uri("https://api.weixin.qq.com/cgi-bin/component/api_query_auth")
       .SetQuery("component_access_token", component_access_token);
     var response = await client.PostAsJsonAsync(url, new
     {
       component_appid = ComponentAppId,
-      authorization_code = "", // 页面授权时携带 auth_code=xxx 
+      authorization_code, // 页面授权时携带 auth_code=xxx 
     });
     response.EnsureSuccessStatusCode();
     var result = await response.Content.ReadFromJsonAsync<AuthorizationInfo>();
@@ -214,17 +232,18 @@ public class ThirdPartyPlatformsClient
   /// <returns></returns>
   public async Task<AuthorizerToken> GetAuthorizerTokenAsync(string appId)
   {
-    var component_access_token = "";
+    var component_access_token = (await GetApiComponentTokenAsync()).component_access_token;
     var url = new Uri("https://api.weixin.qq.com/cgi-bin/component/api_authorizer_token")
       .SetQuery("component_access_token", component_access_token);
     var response = await client.PostAsJsonAsync(url, new
     {
       component_appid = ComponentAppId,
       authorizer_appid = appId,
-      authorizer_refresh_token = "", //授权方的刷新令牌，刷新令牌主要用于公众号第三方平台获取和刷新已授权用户的 access_token，只会在授权时刻提供，请妥善保存。 一旦丢失，只能让用户重新授权，才能再次拿到新的刷新令牌
+      authorizer_refresh_token = authorizerRefreshTokens.GetValueOrDefault(appId, ""), //授权方的刷新令牌，刷新令牌主要用于公众号第三方平台获取和刷新已授权用户的 access_token，只会在授权时刻提供，请妥善保存。 一旦丢失，只能让用户重新授权，才能再次拿到新的刷新令牌
     });
     response.EnsureSuccessStatusCode();
     var result = await response.Content.ReadFromJsonAsync<AuthorizerToken>();
+    authorizerRefreshTokens[appId] = result!.authorizer_refresh_token;
     return result;
   }
   /// <summary>
@@ -259,7 +278,7 @@ public class ThirdPartyPlatformsClient
   /// <exception cref="Exception"></exception>
   public async Task<OAuth2AccessToken> GetOAuth2TokenByCodeAsync(string appId, string code)
   {
-    var component_access_token = "";
+    var component_access_token = (await GetApiComponentTokenAsync()).component_access_token;
     var url = $"https://api.weixin.qq.com/sns/oauth2/component/access_token?appid={appId}&code={code}&grant_type=authorization_code&component_appid={ComponentAppId}&component_access_token={component_access_token}";
     var response = await client.GetAsync(url);
     if (!response.IsSuccessStatusCode)
@@ -278,7 +297,7 @@ public class ThirdPartyPlatformsClient
   /// <exception cref="Exception"></exception>
   public async Task<OAuth2RefreshAccessToken> OAuth2RefreshTokenAsync(string appId, string refreshToken)
   {
-    var component_access_token = "";
+    var component_access_token = (await GetApiComponentTokenAsync()).component_access_token;
     var url = $"https://api.weixin.qq.com/sns/oauth2/component/refresh_token?appid={appId}&grant_type=refresh_token&component_appid={ComponentAppId}&component_access_token={component_access_token}&refresh_token={refreshToken}";
     var response = await client.GetAsync(url);
     if (!response.IsSuccessStatusCode)
