@@ -117,14 +117,11 @@ app.MapGet("/connect/oauth2/authorize", (string? appid, string? redirect_uri, st
     : Results.Redirect(QueryHelpers.AddQueryString(redirect_uri, new Dictionary<string, string?> { ["code"] = Issue("code", appid + " " + scope), ["state"] = state })));
 
 // 用户的令牌，grant 为 "appid scope"
-IResult UserToken(string grant) => Results.Json(new
+IResult UserToken(string grant)
 {
-  access_token = Issue("user_token", grant.Split(' ')[1]),
-  expires_in = 7200,
-  refresh_token = Issue("user_refresh", grant),
-  openid = user.openid,
-  scope = grant.Split(' ')[1],
-});
+  var scope = grant.Split(' ')[1];
+  return Results.Json(new { access_token = Issue("user_token", scope), expires_in = 7200, refresh_token = Issue("user_refresh", grant), openid = user.openid, scope });
+}
 
 app.MapGet("/sns/oauth2/component/access_token", (string? appid, string? code, string? component_appid, string? component_access_token) =>
   component_appid != appId || !KnownToken(component_access_token) ? InvalidToken()
