@@ -3,6 +3,9 @@ using net.syreRa.Clients.Wechat;
 using net.syreRa.Clients.Wechat.Configurations;
 using net.syreRa.Clients.Wechat.Models;
 using net.syreRa.Helper;
+using net.syreRa.WebApi.Helper;
+using Microsoft.Extensions.Options;
+using Tencent;
 using static net.syreRa.Clients.Wechat.ThirdPartyPlatformsClient;
 
 var builder = WebApplication.CreateBuilder(args);
@@ -44,9 +47,16 @@ app.MapGet("/wechat/oauth2/callback", async (string appid, string code, ThirdPar
 });
 app.MapGet("/wechat/oauth2/refresh", (string appid, string refresh_token, ThirdPartyPlatformsClient client) => client.OAuth2RefreshTokenAsync(appid, refresh_token));
 
-// 小程序消息推送（JSON）：用户消息转发到客服，其余回答 success
-app.MapPost("/wechat/miniprogram/message", async (HttpRequest request, MiniProgramClient miniProgramClient) =>
+// 小程序消息推送（JSON）：校验签名后，用户消息转发到客服，其余回答 success
+app.MapPost("/wechat/miniprogram/message", async (HttpRequest request, MiniProgramClient miniProgramClient, IOptions<WechatSettings> options) =>
 {
+  // 明文模式的签名：Token、timestamp、nonce 按字典序拼接后的 SHA-1（没有密文）
+  var signature = string.Empty;
+  WXBizMsgCrypt.GenerateSignature(options.Value.MiniProgram.Token, request.GetQueryValue("timestamp", string.Empty), request.GetQueryValue("nonce", string.Empty), string.Empty, ref signature);
+  if (signature != request.GetQueryValue("signature", string.Empty))
+  {
+    return Results.BadRequest();
+  }
   var json = await ReadBodyAsStringAsync(request);
   if (JsonHelper.TryDeserialize<EventResult>(json) is not { } message)
   {
