@@ -11,21 +11,21 @@ public class Pos
     /// 左上角数据
     /// </summary>
     [JsonPropertyName("left_top")]
-    public Potion LeftTop { get; set; } = null!;
+    public Position LeftTop { get; set; } = null!;
 
     /// <summary>
     /// 右上角数据
     /// </summary>
     [JsonPropertyName("right_top")]
-    public Potion RightTop { get; set; } = null!;
+    public Position RightTop { get; set; } = null!;
     /// <summary>
     /// 右下角数据
     /// </summary>
     [JsonPropertyName("right_bottom")]
-    public Potion RightBottom { get; set; } = null!;
+    public Position RightBottom { get; set; } = null!;
     /// <summary>
     /// 左下角数据
     /// </summary>
     [JsonPropertyName("left_bottom")]
-    public Potion LeftBottom { get; set; } = null!;
+    public Position LeftBottom { get; set; } = null!;
 }

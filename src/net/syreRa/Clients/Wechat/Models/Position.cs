@@ -5,7 +5,7 @@ namespace net.syreRa.Clients.Wechat.Models;
 /// <summary>
 /// 坐标
 /// </summary>
-public class Potion
+public class Position
 {
     /// <summary>
     /// 横坐标
