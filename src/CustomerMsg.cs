@@ -130,11 +130,11 @@ public class EncryptData
   /// <summary>
   /// 时间戳
   /// </summary>
-  [JsonPropertyName("TimeStampe")]
-  public string TimeStampe { get; set; } = null!;
+  [JsonPropertyName("TimeStamp")]
+  public string TimeStamp { get; set; } = null!;
   /// <summary>
   /// 随机串，第三方平台校验签名时需要的参数
   /// </summary>
-  [JsonPropertyName("Noncee")]
-  public string Noncee { get; set; } = null!;
+  [JsonPropertyName("Nonce")]
+  public string Nonce { get; set; } = null!;
 }

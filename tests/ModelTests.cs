@@ -81,7 +81,7 @@ public class ModelTests
 
     var plain = string.Empty;
     var crypt = new WXBizMsgCrypt(WechatVector.Token, WechatVector.EncodingAESKey, WechatVector.AppId);
-    Assert.Equal(0, crypt.DecryptMsg(data.MsgSignature, data.TimeStampe, data.Noncee, $"<xml><Encrypt>{data.Encrypt}</Encrypt></xml>", ref plain));
+    Assert.Equal(0, crypt.DecryptMsg(data.MsgSignature, data.TimeStamp, data.Nonce, $"<xml><Encrypt>{data.Encrypt}</Encrypt></xml>", ref plain));
     Assert.Equal("""{"ToUserName":"oUser","FromUserName":"gh_1","CreateTime":1482048670,"MsgType":"transfer_customer_service"}""", plain);
   }
 

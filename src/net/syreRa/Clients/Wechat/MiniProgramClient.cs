@@ -28,11 +28,11 @@ public class MiniProgramClient
     var data = new EncryptData
     {
       Encrypt = WXBizMsgCrypt.Encrypt(msg),
-      TimeStampe = DatetimeHelper.ToUnixStampDateTime(DateTime.UtcNow).ToString(),
-      Noncee = Guid.NewGuid().ToString("N"),
+      TimeStamp = DatetimeHelper.ToUnixStampDateTime(DateTime.UtcNow).ToString(),
+      Nonce = Guid.NewGuid().ToString("N"),
     };
     var signature = string.Empty;
-    WXBizMsgCrypt.GenerateSignature(WXBizMsgCrypt.Token, data.TimeStampe, data.Noncee, data.Encrypt, ref signature);
+    WXBizMsgCrypt.GenerateSignature(WXBizMsgCrypt.Token, data.TimeStamp, data.Nonce, data.Encrypt, ref signature);
     data.MsgSignature = signature;
     return data;
   }
