@@ -43,7 +43,7 @@ app.MapGet("/wechat/oauth2/authorize", (string appid, string redirect_uri, strin
 app.MapGet("/wechat/oauth2/callback", async (string appid, string code, ThirdPartyPlatformsClient client) =>
 {
   var token = await client.GetOAuth2TokenByCodeAsync(appid, code);
-  return new { token, userinfo = token.ScopIsUserInfo() ? await client.GetUserInfoAsync(token.AccessToken, token.OpenId) : null };
+  return new { token, userinfo = token.ScopeIsUserInfo() ? await client.GetUserInfoAsync(token.AccessToken, token.OpenId) : null };
 });
 app.MapGet("/wechat/oauth2/refresh", (string appid, string refresh_token, ThirdPartyPlatformsClient client) => client.OAuth2RefreshTokenAsync(appid, refresh_token));
 

@@ -58,6 +58,6 @@ namespace net.syreRa.Clients.Wechat.Models
     /// <summary>
     /// 是否获取了用户信息
     /// </summary>
-    public bool ScopIsUserInfo() => Scope.Contains("snsapi_userinfo");
+    public bool ScopeIsUserInfo() => Scope.Contains("snsapi_userinfo");
   }
 }

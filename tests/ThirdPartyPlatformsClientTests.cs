@@ -150,7 +150,7 @@ public class ThirdPartyPlatformsClientTests
     var sent = wechat.Last("/sns/oauth2/component/access_token").Query;
     Assert.Equal(("wxa", "code1", "authorization_code", WechatVector.AppId, "cat"), (sent["appid"], sent["code"], sent["grant_type"], sent["component_appid"], sent["component_access_token"]));
     Assert.Equal(("uat", "urt", "oU"), (token.AccessToken, token.RefreshToken, token.OpenId));
-    Assert.True(token.ScopIsUserInfo());
+    Assert.True(token.ScopeIsUserInfo());
 
     var refreshed = await client.OAuth2RefreshTokenAsync("wxa", "urt");
     sent = wechat.Last("/sns/oauth2/component/refresh_token").Query;
