@@ -335,10 +335,10 @@ public class ThirdPartyPlatformsClient
     /// <summary>
     /// 获取用户基础信息（静默授权）
     /// </summary>
-    snsapi_base = 00,
+    snsapi_base = 0,
     /// <summary>
     /// 获取用户详细信息（需用户手动确认）
     /// </summary>
-    snsapi_userinfo = 01,
+    snsapi_userinfo = 1,
   }
 }
