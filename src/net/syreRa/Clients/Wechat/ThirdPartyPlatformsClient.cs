@@ -171,8 +171,7 @@ public class ThirdPartyPlatformsClient
       component_verify_ticket = componentVerifyTicket,
     }));
     response.EnsureSuccessStatusCode();
-    var result = await response.Content.ReadFromJsonAsync<ComponentAccessToken>();
-    return result;
+    return await response.Content.ReadFromJsonAsync<ComponentAccessToken>();
   }
   /// <summary>
   /// 使用方法一发起授权时，要求授权方必须是已微信认证的企业帐号，
@@ -190,8 +189,7 @@ public class ThirdPartyPlatformsClient
     }
     );
     response.EnsureSuccessStatusCode();
-    var result = await response.Content.ReadFromJsonAsync<PreAuthCode>();
-    return result;
+    return await response.Content.ReadFromJsonAsync<PreAuthCode>();
   }
   /// <summary>
   /// 处理 APP 管理授权
@@ -222,8 +220,7 @@ public class ThirdPartyPlatformsClient
       authorization_code, // 页面授权时携带 auth_code=xxx 
     });
     response.EnsureSuccessStatusCode();
-    var result = await response.Content.ReadFromJsonAsync<AuthorizationInfo>();
-    return result;
+    return await response.Content.ReadFromJsonAsync<AuthorizationInfo>();
   }
   /// <summary>
   /// 获取（刷新）授权公众号/小程序的接口调用凭据（令牌）
@@ -285,8 +282,7 @@ public class ThirdPartyPlatformsClient
     {
       throw new Exception(response.ReasonPhrase ?? "未知错误");
     }
-    var token = await response.Content.ReadFromJsonAsync<OAuth2AccessToken>() ?? throw new Exception("未知错误");
-    return token;
+    return await response.Content.ReadFromJsonAsync<OAuth2AccessToken>() ?? throw new Exception("未知错误");
   }
   /// <summary>
   /// 刷新 access_token
@@ -304,8 +300,7 @@ public class ThirdPartyPlatformsClient
     {
       throw new Exception(response.ReasonPhrase ?? "未知错误");
     }
-    var token = await response.Content.ReadFromJsonAsync<OAuth2RefreshAccessToken>() ?? throw new Exception("未知错误");
-    return token;
+    return await response.Content.ReadFromJsonAsync<OAuth2RefreshAccessToken>() ?? throw new Exception("未知错误");
   }
 
   /// <summary>
@@ -323,8 +318,7 @@ public class ThirdPartyPlatformsClient
     {
       throw new Exception(response.ReasonPhrase ?? "未知错误");
     }
-    var userinfo = await response.Content.ReadFromJsonAsync<SnsapiUserinfo>() ?? throw new Exception("未知错误");
-    return userinfo;
+    return await response.Content.ReadFromJsonAsync<SnsapiUserinfo>() ?? throw new Exception("未知错误");
   }
 
   /// <summary>
